@@ -729,7 +729,10 @@ namespace LANRIZO
 			BK = LanriZo.BKdevice[0];
 			// A test needs the unit enabled and an audio device assigned.
 			if (!BK.enabled || BK.deviceID == 0)
+			{
+				LanriZo.Release();
 				return;
+			}
 
 			BKTestDlg tdlg = new BKTestDlg(0);
 			tdlg.ShowDialog();
@@ -745,7 +748,10 @@ namespace LANRIZO
 
 			BK = LanriZo.BKdevice[1];
 			if (!BK.enabled || BK.deviceID == 0)
+			{
+				LanriZo.Release();
 				return;
+			}
 
 			BKTestDlg tdlg = new BKTestDlg(1);
 			tdlg.ShowDialog();
@@ -761,7 +767,10 @@ namespace LANRIZO
 
 			BK = LanriZo.BKdevice[2];
 			if (!BK.enabled || BK.deviceID == 0)
+			{
+				LanriZo.Release();
 				return;
+			}
 
 			BKTestDlg tdlg = new BKTestDlg(2);
 			tdlg.ShowDialog();

@@ -5,8 +5,7 @@ using System.Windows.Forms;
 using System.Threading;
 using System.Runtime.InteropServices;
 using FSIDATA;		//	SimData, DHMData, BKData
-using FSISYSTEM;	//	FSSystem
-using MonitorDlg;	//	MON_Dlg, Type
+using FSSYSTEM;	//	FSSystem
 
 namespace LANRIZO
 {
