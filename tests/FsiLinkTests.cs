@@ -6,7 +6,7 @@ using Xunit;
 namespace LANRIZO.Tests
 {
 	//	The supervisor and the effects thread, driven by the host's com data in FSICOM.TXT
-	public class FsiLinkTests
+	public class FsiLinkTests : ProgramTest
 	{
 		private static BKForm Start_Effects()
 		{

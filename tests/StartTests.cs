@@ -1,3 +1,5 @@
+using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -5,7 +7,7 @@ using Xunit;
 
 namespace LANRIZO.Tests
 {
-	public class StartTests
+	public class StartTests : ProgramTest
 	{
 		[Fact]
 		public void Start_fills_the_device_boxes_and_read_outs()
@@ -29,6 +31,54 @@ namespace LANRIZO.Tests
 			});
 
 			Ui.Exit(form);
+		}
+
+		[Fact]
+		public void Exit_saves_the_settings_and_a_new_start_reads_them_back()
+		{
+			Ui.Fresh();
+			BKForm form = Ui.Start();
+			Ui.Run(() =>
+			{
+				Ui.Field<CheckBox>(form, "BK2_Enable_CheckBox").Checked = true;
+				Ui.Field<ComboBox>(form, "BK2_DHM_Axis_ComboBox").SelectedIndex = 2;
+				Ui.Field<ComboBox>(form, "BK2_Audio_Device_ComboBox").SelectedIndex = 2;
+				form.Location = new Point(120, 80);
+			});
+			Ui.Exit(form);
+			Assert.True(File.Exists(Ui.Fsi("LANRIZO.DAT")));
+
+			form = Ui.Start();
+			Ui.Run(() =>
+			{
+				Assert.True(Ui.Field<CheckBox>(form, "BK2_Enable_CheckBox").Checked);
+				Assert.Equal(2, Ui.Field<ComboBox>(form, "BK2_DHM_Axis_ComboBox").SelectedIndex);
+				Assert.Equal(2, Ui.Field<ComboBox>(form, "BK2_Audio_Device_ComboBox").SelectedIndex);
+				Assert.False(Ui.Field<CheckBox>(form, "BK1_Enable_CheckBox").Checked);
+				Assert.Equal(new Point(120, 80), form.Location);
+			});
+			Ui.Exit(form);
+
+			// A file from a newer version, or a newer minor version, is ignored
+			byte[] saved = File.ReadAllBytes(Ui.Fsi("LANRIZO.DAT"));
+			foreach (Action<byte[]> newer in new Action<byte[]>[]
+			{
+				data => BitConverter.GetBytes(BKForm.VERSION + 0.01f).CopyTo(data, 1),
+				data => BitConverter.GetBytes(BKForm.MINOR_VERSION + 1).CopyTo(data, 5),
+			})
+			{
+				byte[] data = (byte[])saved.Clone();
+				newer(data);
+				File.WriteAllBytes(Ui.Fsi("LANRIZO.DAT"), data);
+
+				form = Ui.Start();
+				Ui.Run(() =>
+				{
+					Assert.False(Ui.Field<CheckBox>(form, "BK2_Enable_CheckBox").Checked);
+					Assert.Equal(0, Ui.Field<ComboBox>(form, "BK2_Audio_Device_ComboBox").SelectedIndex);
+				});
+				Ui.Exit(form);
+			}
 		}
 	}
 }

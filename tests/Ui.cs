@@ -79,12 +79,18 @@ namespace LANRIZO.Tests
 			}
 		}
 
-		//	Waits for the modal dialog of type T, then answers it on the UI thread.
-		public static void Answer<T>(Action<T> answer) where T : Form
+		//	Clicks a button whose handler opens a modal dialog; End waits for the handler.
+		public static IAsyncResult Press(object form, string button)
+		{
+			return Begin(() => Field<Button>(form, button).PerformClick());
+		}
+
+		//	Waits for the open dialog of type T.
+		public static T Find<T>() where T : Form
 		{
 			T dialog = null;
 			WaitFor(() => (dialog = Run(() => Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible))) != null, typeof(T).Name);
-			Run(() => answer(dialog));
+			return dialog;
 		}
 
 		//-----------------------------------------------------------------------
@@ -126,6 +132,17 @@ namespace LANRIZO.Tests
 			Assert.True(ui.Join(60000), "the program did not end");
 		}
 
+		//	Ends a run that a failed test left open
+		public static void End_Program()
+		{
+			if (ui == null || !ui.IsAlive) return;
+			Run(() =>
+			{
+				foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f != host).Reverse().ToArray()) dialog.Close();
+			});
+			Exit((BKForm)host);
+		}
+
 		//	Sets up unit No.1 (enabled, first stand-in output) and starts again, as a user does.
 		public static BKForm Start_With_Unit()
 		{
@@ -156,6 +173,15 @@ namespace LANRIZO.Tests
 		public static AudioDevice Channel(int unit, int channel)
 		{
 			return LanriZo.BKdevice[unit].audio_device[channel];
+		}
+	}
+
+	//	Each test ends with the program closed, also when it fails.
+	public abstract class ProgramTest : IDisposable
+	{
+		public void Dispose()
+		{
+			Ui.End_Program();
 		}
 	}
 }

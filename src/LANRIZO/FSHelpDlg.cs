@@ -20,9 +20,14 @@ namespace LANRIZO
 
 			string fspec = BKForm.OpusFSI_Path + "\\" + file;
 
-			if (File.Exists(fspec))
+			try
+			{
 				Help_TextBox.Text = File.ReadAllText(fspec).Replace("\r\n", "\n").Replace("\n", "\r\n");
-			else Help_TextBox.Text = "Could not find the help file " + fspec;
+			}
+			catch (IOException)
+			{
+				Help_TextBox.Text = "Could not find the help file " + fspec;
+			}
 
 			Help_TextBox.Select(0, 0);
 		}
