@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -31,12 +32,14 @@ namespace LANRIZO.Tests
 			effects.Join();
 			Ui.WaitFor(() => Shows(spy, "BK1.2 GND PlaySound: 45Hz, 22"), "the effects line");
 
-			// Open at exit: open again at start
+			// Open at exit: open again at start, where it was
+			Ui.Run(() => spy.Location = new Point(200, 150));
 			Ui.Exit(form);
 			form = Ui.Start();
 			Assert.True(BKForm.monitoring);
 			spy = BKForm.spy;
 			Assert.True(Ui.Run(() => spy.Visible));
+			Assert.Equal(new Point(200, 150), Ui.Run(() => spy.Location));
 
 			Ui.Click(form, "Spy_Button");
 			Assert.False(BKForm.monitoring);

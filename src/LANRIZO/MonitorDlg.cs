@@ -68,6 +68,10 @@ namespace LANRIZO
 			Monitor_ListBox.Font = BKForm.monitor_font;
 			Opacity = BKForm.monitor_opacity / 100.0;
 			TopMost = BKForm.monitor_topmost;
+
+			// Only from now on: the window moves while it is being created, before it is placed.
+			Move += new EventHandler(MonitorDlg_Move_Resize);
+			Resize += new EventHandler(MonitorDlg_Move_Resize);
 		}
 
 		//
@@ -112,8 +116,6 @@ namespace LANRIZO
 			this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
 			this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.MonitorDlg_FormClosed);
 			this.Load += new System.EventHandler(this.MonitorDlg_Load);
-			this.Move += new System.EventHandler(this.MonitorDlg_Move_Resize);
-			this.Resize += new System.EventHandler(this.MonitorDlg_Move_Resize);
 			this.ResumeLayout(false);
 		}
 	}
