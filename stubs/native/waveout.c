@@ -15,9 +15,6 @@
 
 #define MMSYSERR_NOERROR	0
 #define MMSYSERR_BADDEVICEID	2
-#define MMSYSERR_INVALHANDLE	5
-#define MMSYSERR_NOMEM		7
-#define MMSYSERR_INVALPARAM	11
 #define WAVERR_BADFORMAT	32
 #define WAVERR_UNPREPARED	34
 
@@ -108,10 +105,6 @@ int waveOutOpen(void **phwo, uint32_t uDeviceID, const WAVEFORMATEX *pwf, void *
 	WAVEOUT *h;
 
 	(void)fdwOpen;
-	if (phwo == NULL || pwf == NULL)
-	{
-		return MMSYSERR_INVALPARAM;
-	}
 	if (uDeviceID == WAVE_MAPPER)
 	{
 		uDeviceID = 0;
@@ -125,10 +118,6 @@ int waveOutOpen(void **phwo, uint32_t uDeviceID, const WAVEFORMATEX *pwf, void *
 		return WAVERR_BADFORMAT;
 	}
 	h = malloc(sizeof(WAVEOUT));
-	if (h == NULL)
-	{
-		return MMSYSERR_NOMEM;
-	}
 	h->output = uDeviceID;
 	h->samples_per_sec = pwf->SamplesPerSec;
 	h->callback = (WAVECALLBACK)dwCallback;
@@ -146,10 +135,6 @@ int waveOutClose(void *hwo)
 {
 	WAVEOUT *h = hwo;
 
-	if (h == NULL)
-	{
-		return MMSYSERR_INVALHANDLE;
-	}
 	log_line(h->output, "close");
 	free(h);
 	return MMSYSERR_NOERROR;
@@ -157,22 +142,16 @@ int waveOutClose(void *hwo)
 
 int waveOutPrepareHeader(void *hwo, WAVEHEADER *pwh, uint32_t cbwh)
 {
+	(void)hwo;
 	(void)cbwh;
-	if (hwo == NULL)
-	{
-		return MMSYSERR_INVALHANDLE;
-	}
 	pwh->Flags |= WHDR_PREPARED;
 	return MMSYSERR_NOERROR;
 }
 
 int waveOutUnprepareHeader(void *hwo, WAVEHEADER *pwh, uint32_t cbwh)
 {
+	(void)hwo;
 	(void)cbwh;
-	if (hwo == NULL)
-	{
-		return MMSYSERR_INVALHANDLE;
-	}
 	pwh->Flags &= ~WHDR_PREPARED;
 	return MMSYSERR_NOERROR;
 }
@@ -182,10 +161,6 @@ int waveOutWrite(void *hwo, WAVEHEADER *pwh, uint32_t cbwh)
 	WAVEOUT *h = hwo;
 
 	(void)cbwh;
-	if (h == NULL)
-	{
-		return MMSYSERR_INVALHANDLE;
-	}
 	if ((pwh->Flags & WHDR_PREPARED) == 0)
 	{
 		return WAVERR_UNPREPARED;
@@ -194,14 +169,7 @@ int waveOutWrite(void *hwo, WAVEHEADER *pwh, uint32_t cbwh)
 	pthread_mutex_lock(&lock);
 	h->playing = 1;
 	h->bytes = pwh->BufferLength;
-	if (h->bytes != 0)
-	{
-		log_line(h->output, "play %u bytes, %.1f Hz", h->bytes, (double)h->samples_per_sec / h->bytes);
-	}
-	else
-	{
-		log_line(h->output, "play 0 bytes");
-	}
+	log_line(h->output, "play %u bytes, %.1f Hz", h->bytes, (double)h->samples_per_sec / h->bytes);
 	pthread_mutex_unlock(&lock);
 	return MMSYSERR_NOERROR;
 }
@@ -231,20 +199,12 @@ static void stop_play(WAVEOUT *h, int clear_paused)
 
 int waveOutBreakLoop(void *hwo)
 {
-	if (hwo == NULL)
-	{
-		return MMSYSERR_INVALHANDLE;
-	}
 	stop_play(hwo, 0);
 	return MMSYSERR_NOERROR;
 }
 
 int waveOutReset(void *hwo)
 {
-	if (hwo == NULL)
-	{
-		return MMSYSERR_INVALHANDLE;
-	}
 	stop_play(hwo, 1);
 	return MMSYSERR_NOERROR;
 }
@@ -253,10 +213,6 @@ int waveOutPause(void *hwo)
 {
 	WAVEOUT *h = hwo;
 
-	if (h == NULL)
-	{
-		return MMSYSERR_INVALHANDLE;
-	}
 	pthread_mutex_lock(&lock);
 	h->paused = 1;
 	log_line(h->output, "pause");
@@ -268,10 +224,6 @@ int waveOutRestart(void *hwo)
 {
 	WAVEOUT *h = hwo;
 
-	if (h == NULL)
-	{
-		return MMSYSERR_INVALHANDLE;
-	}
 	pthread_mutex_lock(&lock);
 	h->paused = 0;
 	log_line(h->output, "resume");
@@ -283,14 +235,6 @@ int waveOutGetVolume(void *hwo, uint32_t *dwVolume)
 {
 	WAVEOUT *h = hwo;
 
-	if (h == NULL)
-	{
-		return MMSYSERR_INVALHANDLE;
-	}
-	if (dwVolume == NULL)
-	{
-		return MMSYSERR_INVALPARAM;
-	}
 	pthread_mutex_lock(&lock);
 	*dwVolume = h->volume;
 	pthread_mutex_unlock(&lock);
@@ -301,10 +245,6 @@ int waveOutSetVolume(void *hwo, uint32_t dwVolume)
 {
 	WAVEOUT *h = hwo;
 
-	if (h == NULL)
-	{
-		return MMSYSERR_INVALHANDLE;
-	}
 	pthread_mutex_lock(&lock);
 	h->volume = dwVolume;
 	// Low word is the left channel; percent rounded to nearest
