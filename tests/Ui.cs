@@ -46,12 +46,7 @@ namespace LANRIZO.Tests
 			return (T)host.Invoke(func);
 		}
 
-		//	Starts an action that opens a modal dialog; End waits for it.
-		public static IAsyncResult Begin(Action action)
-		{
-			return host.BeginInvoke(action);
-		}
-
+		//	Waits for a handler that Press started.
 		public static void End(IAsyncResult started)
 		{
 			Assert.True(started.AsyncWaitHandle.WaitOne(60000), "the action did not end");
@@ -82,7 +77,7 @@ namespace LANRIZO.Tests
 		//	Clicks a button whose handler opens a modal dialog; End waits for the handler.
 		public static IAsyncResult Press(object form, string button)
 		{
-			return Begin(() => Field<Button>(form, button).PerformClick());
+			return host.BeginInvoke(new Action(() => Field<Button>(form, button).PerformClick()));
 		}
 
 		//	Waits for the open dialog of type T.
