@@ -191,7 +191,6 @@ namespace LANRIZO
 
 					LanriZo.BKoptions = pdata.BKoptions;
 					LanriZo.Save_BKOptions(bw);
-					LanriZo.BKoptions = current;
 				}
 			}
 			catch
@@ -230,7 +229,6 @@ namespace LANRIZO
 
 					LanriZo.BKoptions = pdata.BKoptions;
 					LanriZo.Load_BKOptionss(br, version, minor_version);
-					LanriZo.BKoptions = current;
 				}
 			}
 			catch
