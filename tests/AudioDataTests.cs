@@ -1,4 +1,7 @@
+using System;
+using System.Diagnostics;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Text;
 using Xunit;
 
@@ -30,6 +33,30 @@ namespace LANRIZO.Tests
 			Assert.Equal(tone.Data, loaded.Data);
 
 			Assert.False(new AudioData().Load_WAV_File(Path.Combine(Ui.Dir, "missing.wav")));
+		}
+
+		private static AudioDevice device;
+
+		//	Opens the device in a frame of its own, so no stack slot pins it when the collector runs
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static void Open_Device()
+		{
+			device = new AudioDevice();
+			device.Initialise();
+			device.Open(1, 50);
+		}
+
+		[Fact]
+		public void A_device_moved_by_the_collector_while_open_still_sees_the_end_of_its_play()
+		{
+			GC.Collect();
+			Open_Device();
+			GC.Collect();
+			device.Play();
+			Stopwatch stop = Stopwatch.StartNew();
+			device.Stop();
+			Assert.True(stop.ElapsedMilliseconds < 5000, "Stop waited " + stop.ElapsedMilliseconds + " ms for the done callback");
+			device.Close();
 		}
 	}
 }

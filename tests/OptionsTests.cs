@@ -19,6 +19,11 @@ namespace LANRIZO.Tests
 			var managing = Ui.Press(form, "Profile_Button");
 			BKManagementDlg manager = Ui.Find<BKManagementDlg>();
 
+			// The profile help is not the power amp warning
+			var helping = Ui.Press(manager, "Help_Button");
+			Ui.Press(Ui.Find<FSHelpDlg>(), "OK_Button");
+			Ui.End(helping);
+
 			// OK: the values, and the power amp warning once
 			var editing = Ui.Press(manager, "Edit_BK1_Button");
 			BKOptionsDlg options = Ui.Find<BKOptionsDlg>();

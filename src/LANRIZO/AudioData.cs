@@ -50,7 +50,10 @@ namespace LANRIZO
 		private GCHandle	WaveHeader_gch;
 
 		public WAVEFORMATEX	WaveFormat;
-		public WAVEHEADER	WaveHeader;
+		// The driver keeps the header's address from waveOutPrepareHeader until it is
+		// unprepared, so the header lives in an array that WaveHeader_gch pins.
+		private WAVEHEADER[]	WaveHeader_pinned = new WAVEHEADER[1];
+		public ref WAVEHEADER	WaveHeader { get { return ref WaveHeader_pinned[0]; } }
 		public UInt32 DataLength;
 		public byte[] Data;
 
@@ -66,10 +69,10 @@ namespace LANRIZO
 		private const uint LMEM_MOVEABLE = 0x0002;
         private const uint LMEM_MODIFY = 0x0080;
 
-		[DllImport("Kernel32.dll", CallingConvention = CallingConvention.Cdecl)]
+		[DllImport("Kernel32.dll", CallingConvention = CallingConvention.StdCall)]
 		private static extern IntPtr LocalAlloc(UInt32 uFlags, UInt32 uBytes);
 
-		[DllImport("Kernel32.dll", CallingConvention = CallingConvention.Cdecl)]
+		[DllImport("Kernel32.dll", CallingConvention = CallingConvention.StdCall)]
 		private static extern IntPtr LocalFree(IntPtr hMem);
 
 		public AudioData()
@@ -91,7 +94,7 @@ namespace LANRIZO
             WaveHeader.Reserved		= UIntPtr.Zero;
 
 			WaveFormat_gch	= GCHandle.Alloc(WaveFormat);
-			WaveHeader_gch	= GCHandle.Alloc(WaveHeader);
+			WaveHeader_gch	= GCHandle.Alloc(WaveHeader_pinned, GCHandleType.Pinned);
 
 			WaveHeader.pData	= IntPtr.Zero;
 
@@ -185,6 +188,10 @@ namespace LANRIZO
 				WaveFormat.BlockAlign		= 0;
 				WaveFormat.BitsPerSample	= 0;
 
+				if(WaveHeader.pData != IntPtr.Zero)
+				{
+					LocalFree(WaveHeader.pData);
+				}
 				WaveHeader.pData		= IntPtr.Zero;
 				WaveHeader.BufferLength	= 0;
 				WaveHeader.BytesRecorded= 0;
@@ -194,8 +201,10 @@ namespace LANRIZO
 				WaveHeader.pNext		= IntPtr.Zero;
 				WaveHeader.Reserved		= UIntPtr.Zero;
 
+				WaveFormat_gch.Free();
+				WaveHeader_gch.Free();
 				WaveFormat_gch	= GCHandle.Alloc(WaveFormat);
-				WaveHeader_gch	= GCHandle.Alloc(WaveHeader);
+				WaveHeader_gch	= GCHandle.Alloc(WaveHeader_pinned, GCHandleType.Pinned);
 
 				// A zero length from Read_Format skips the data read and leaves ret false.
 				if((DataLength = Read_Format(fs, br)) > 0)
@@ -224,8 +233,8 @@ namespace LANRIZO
 		}
 
 		/// <summary>
-		/// Writes a canonical 44-byte RIFF/WAVE header followed by Data. Every failure is
-		/// swallowed, so the caller gets no error indication.
+		/// Writes a canonical 44-byte RIFF/WAVE header followed by Data. A failure deletes the
+		/// partly written file and is thrown on to the caller.
 		/// </summary>
 		public void Save_WAV_File(string fspec)
 		{
@@ -281,12 +290,12 @@ namespace LANRIZO
 						bw.Write(Data[i]);
 					}
 				}
-				catch{}
+				catch{ bw.Close(); throw; }
 
 				bw.Flush();
 				if(bw != null) bw.Close();
 			}
-			catch{}
+			catch{ if(fs != null) { fs.Close(); File.Delete(fspec); } throw; }
 
 			if(fs != null) fs.Close();
 		}

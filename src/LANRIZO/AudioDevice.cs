@@ -64,41 +64,41 @@ namespace LANRIZO
 		//
         // Methods
         //
-		[DllImport("Winmm.dll", CallingConvention = CallingConvention.Cdecl)]
+		[DllImport("Winmm.dll", CallingConvention = CallingConvention.StdCall)]
         private static extern uint waveOutGetNumDevs();
 
-        [DllImport("Winmm.dll", CallingConvention = CallingConvention.Cdecl)]
+        [DllImport("Winmm.dll", CallingConvention = CallingConvention.StdCall)]
         private static extern int waveOutOpen(ref IntPtr phwo, uint uDeviceID, ref AudioData.WAVEFORMATEX pwf,
             IntPtr dwCallback, ref uint dwInstance, uint fdwOpen);
 
-        [DllImport("Winmm.dll", CallingConvention = CallingConvention.Cdecl)]
+        [DllImport("Winmm.dll", CallingConvention = CallingConvention.StdCall)]
         private static extern int waveOutClose(IntPtr hwo);
 
-		[DllImport("Winmm.dll", CallingConvention = CallingConvention.Cdecl)]
+		[DllImport("Winmm.dll", CallingConvention = CallingConvention.StdCall)]
         private static extern int waveOutPrepareHeader(IntPtr hwo, ref AudioData.WAVEHEADER pwh, uint cbwh);
 
-		[DllImport("Winmm.dll", CallingConvention = CallingConvention.Cdecl)]
+		[DllImport("Winmm.dll", CallingConvention = CallingConvention.StdCall)]
 		private static extern int waveOutUnprepareHeader(IntPtr hwo, ref AudioData.WAVEHEADER pwh, uint cbwh);
 
-		[DllImport("Winmm.dll", CallingConvention = CallingConvention.Cdecl)]
+		[DllImport("Winmm.dll", CallingConvention = CallingConvention.StdCall)]
         private static extern int waveOutBreakLoop(IntPtr hwo);
 
-		[DllImport("Winmm.dll", CallingConvention = CallingConvention.Cdecl)]
+		[DllImport("Winmm.dll", CallingConvention = CallingConvention.StdCall)]
         private static extern int waveOutWrite(IntPtr hwo, ref AudioData.WAVEHEADER pwh, uint cbwh);
 
-		[DllImport("Winmm.dll", CallingConvention = CallingConvention.Cdecl)]
+		[DllImport("Winmm.dll", CallingConvention = CallingConvention.StdCall)]
         private static extern int waveOutReset(IntPtr hwo);
 
-		[DllImport("Winmm.dll", CallingConvention = CallingConvention.Cdecl)]
+		[DllImport("Winmm.dll", CallingConvention = CallingConvention.StdCall)]
         private static extern int waveOutPause(IntPtr hwo);
 
-		[DllImport("Winmm.dll", CallingConvention = CallingConvention.Cdecl)]
+		[DllImport("Winmm.dll", CallingConvention = CallingConvention.StdCall)]
         private static extern int waveOutRestart(IntPtr hwo);
 
-		[DllImport("Winmm.dll", CallingConvention = CallingConvention.Cdecl)]
+		[DllImport("Winmm.dll", CallingConvention = CallingConvention.StdCall)]
         private static extern int waveOutGetVolume(IntPtr hwo, ref uint dwVolume);
 
-		[DllImport("Winmm.dll", CallingConvention = CallingConvention.Cdecl)]
+		[DllImport("Winmm.dll", CallingConvention = CallingConvention.StdCall)]
         private static extern int waveOutSetVolume(IntPtr hwo, uint dwVolume);
 
 		/// <summary>
@@ -202,18 +202,18 @@ namespace LANRIZO
 		}
 
 		/// <summary>
-		/// Runs on a driver thread. On MM_WOM_DONE (957), dwInstance is treated as a pointer to a
-		/// uint and that flag is cleared so Stop's wait loop and Is_Playing see the end of
-		/// playback.
+		/// Runs on a driver thread. On MM_WOM_DONE (957), the waveOut_in_progress flag is cleared
+		/// so Stop's wait loop and Is_Playing see the end of playback. The flag is cleared through
+		/// this object, not through dwInstance, since the collector may have moved the field since
+		/// waveOutOpen was given its address.
 		/// </summary>
-		public unsafe void WaveOut_CallBack(IntPtr m_hWO, uint uMsg, IntPtr dwInstance, IntPtr dwParam1, IntPtr dwParam2)
+		public void WaveOut_CallBack(IntPtr m_hWO, uint uMsg, IntPtr dwInstance, IntPtr dwParam1, IntPtr dwParam2)
 		{
 			if(uMsg == 957) // MM_WOM_DONE
 			{
-				uint* flag = (uint*)(dwInstance);
 				lock (callBack_lock)
 				{
-					*flag = 0;
+					waveOut_in_progress = 0;
 				}
 			}
 		}

@@ -328,8 +328,8 @@ namespace LANRIZO
 		{
 			string exec = System.Reflection.Assembly.GetExecutingAssembly().Location;
 			exec = Path.GetDirectoryName(exec).ToUpper();
-			if (exec != "C:\\OPUSFSI_v6_DEV")
-				if (FSSystem.FindSubString("OPUSFSI_v6", exec) >= 0)
+			if (exec != "C:\\OPUSFSI_V6_DEV")
+				if (FSSystem.FindSubString("OPUSFSI_V6", exec) >= 0)
 				{
 					OpusFSI_Path = exec;
 					if (Validate_OpusFSI_Path()) return true;

@@ -310,8 +310,6 @@ namespace LANRIZO
 		{
 			// Display Profile Help
 
-			LanriZo.user_warning_flag = true;
-
 			FSHelpDlg help_dlg = new FSHelpDlg( "LanriZo Profile Management", "LanriZo_Profiles.txt" );
 			
 			help_dlg.ShowDialog();

@@ -370,6 +370,8 @@ namespace LANRIZO
 				}
 				else
 				{
+					// Entering mode 2 requests a landing bump.
+					if (DHMData.dhm_mode == 2 && bk_mode != 2) BKData.bk_landing_bump = true;
 					bk_mode = DHMData.dhm_mode;
 					bk_piston = SimData.sim_piston_engine;
 					
@@ -382,8 +384,6 @@ namespace LANRIZO
 						last_bk_mode = bk_mode;
 						bk_mode_timetag = System.DateTime.Now;
 						BKForm.spy.Display_Msg(MonitorDlg.Type.BK, "BK MODE " + Bk_Mode_ToString() + ", Engine Type " + (bk_piston ? "PISTON" : "JET"), "", "");
-						// Entering mode 2 while the monitor is shown also requests a landing bump.
-						if (bk_mode == 2) BKData.bk_landing_bump = true;
 					}
 					
 					bk_stopped = false;
@@ -497,6 +497,10 @@ namespace LANRIZO
 									bk_spoilers[dix] = false;
 								}
 							}
+							else if (bk_spoilers_deployed)
+							{
+								Check_Audio_Control(dix, 1, bk_spoilers_freq[dix], bk_spoilers_volume[dix], "SPOILERS", false, true);
+							}
 						}
 						else if (BKdevice[dix].audio_device[1].playing)
 						{
@@ -548,7 +552,7 @@ namespace LANRIZO
 									// volume 40 to 100 at the lowest frequency. It silences all
 									// devices' gear and turbulence state, because Play_Bump blocks
 									// until the bump is done.
-									Play_Bump(2, bk_gear[0], bk_gear[1], bk_gear[2], MIN_FREQ, 40, 80, 100);
+									Play_Bump(2, bk_gear[0], bk_gear[1], bk_gear[2], MIN_FREQ, 80, 40, 100);
 									
 									bk_gear[0] = false;
 									bk_gear[1] = false;
@@ -939,8 +943,8 @@ namespace LANRIZO
 			for (byte dix=0; dix<NBKDEVICES; dix++)
 			{
 				// A duration of 1 marks a movement sound. Zero, set below for held spoilers, makes
-				// the main loop skip channel 1 for spoilers, so steady deployment updates the
-				// sound without timing it out.
+				// the main loop play channel 1 for held spoilers untimed, so steady deployment
+				// updates the sound without timing it out.
 				bk_spoilers_duration[dix] = 1;
 			}
 			

@@ -29,14 +29,16 @@ namespace LANRIZO
 
         static void AppException(object sender, UnhandledExceptionEventArgs e)
         {
-            // Kill failures are swallowed so the error handler never throws a second exception.
+            // Each kill failure is swallowed on its own, so the other copies are still killed and
+            // the error handler never throws a second exception.
             try
             {
                 // Kills every FSIBKCTRL process, this one included, so an unhandled error on any
                 // thread ends all running copies.
                 foreach(Process p in Process.GetProcessesByName("FSIBKCTRL"))
                 {
-                    p.Kill();
+                    try { p.Kill(); }
+                    catch { }
                 }
             }
             catch { }

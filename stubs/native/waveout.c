@@ -165,7 +165,7 @@ int waveOutWrite(void *hwo, WAVEHEADER *pwh, uint32_t cbwh)
 	{
 		return WAVERR_UNPREPARED;
 	}
-	// Only the length is kept: the header lives in movable managed memory
+	// Only the length is kept
 	pthread_mutex_lock(&lock);
 	h->playing = 1;
 	h->bytes = pwh->BufferLength;
