@@ -181,6 +181,9 @@ namespace LANRIZO
 			{
 				br = new BinaryReader(fs);
 
+				// Frees the earlier sample buffer before the header is cleared below.
+				Reset();
+
 				WaveFormat.FormatTag		= 0;
 				WaveFormat.Channels			= 0;
 				WaveFormat.SamplesPerSec	= 0;
@@ -188,10 +191,6 @@ namespace LANRIZO
 				WaveFormat.BlockAlign		= 0;
 				WaveFormat.BitsPerSample	= 0;
 
-				if(WaveHeader.pData != IntPtr.Zero)
-				{
-					LocalFree(WaveHeader.pData);
-				}
 				WaveHeader.pData		= IntPtr.Zero;
 				WaveHeader.BufferLength	= 0;
 				WaveHeader.BytesRecorded= 0;
